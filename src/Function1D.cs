@@ -60,8 +60,8 @@ namespace Lab1Plot {
 	}
 
 	public class Linear1D : Function1D {
-		private double _mx, _b;
-		public double m { get { return _mx; } set { _mx = value; } }
+		private double _m, _b;
+		public double m { get { return _m; } set { _m = value; } }
 		public double b { get { return _b; } set { _b = value; } }
 
 		public Linear1D (double m, double b)
