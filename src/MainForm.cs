@@ -18,8 +18,8 @@ namespace Lab1Plot
 		public MainForm ()
 		{
 			int borderPad = 20;
-			int padf = 400;
-			ClientSize = new Size (padf + 2*borderPad, 600);
+			int plotSize = 400;
+			ClientSize = new Size (plotSize + 2*borderPad, 600);
 
 			// Setup Plot Form.
 			_plotform = new PlotForm ();
@@ -32,15 +32,15 @@ namespace Lab1Plot
 			Label funcLabel = new Label ();
 			funcLabel.Text = "Functions: ";
 			funcLabel.Parent = this;
-			funcLabel.Location = new Point (borderPad, padf + 2*borderPad);
+			funcLabel.Location = new Point (borderPad, plotSize + 2*borderPad);
 
 			int offy = 24;
-			int offx = 32;
+			int axesOffy = 32;
 
 			// Function Combo.
 			_funcCombo = new ComboBox();
 			_funcCombo.Parent = this;
-			_funcCombo.Location = new Point (borderPad, padf + 2*borderPad + offy);
+			_funcCombo.Location = new Point (borderPad, plotSize + 2*borderPad + offy);
 			_funcCombo.Size = new Size (180, 20);
 			_funcCombo.DropDownStyle = ComboBoxStyle.DropDownList;
 			_funcCombo.Items.Add (new Constant1D (0.5));
@@ -51,15 +51,15 @@ namespace Lab1Plot
 			_funcCombo.SelectedIndex = 0;
 
 			// Settup Plot Color Form.
-			int ofx = 220;
+			int colorOffx = 220;
 			Label plotColorLabel = new Label ();
 			plotColorLabel.Text = "Colors: ";
 			plotColorLabel.Parent = this;
-			plotColorLabel.Location = new Point (borderPad + ofx, padf + 2*borderPad);
+			plotColorLabel.Location = new Point (borderPad + colorOffx, plotSize + 2*borderPad);
 
 			_plotColorCombo = new ComboBox();
 			_plotColorCombo.Parent = this;
-			_plotColorCombo.Location = new Point (borderPad + ofx, padf + 2*borderPad + offy);
+			_plotColorCombo.Location = new Point (borderPad + colorOffx, plotSize + 2*borderPad + offy);
 			_plotColorCombo.Size = new Size (180, 20);
 			_plotColorCombo.DropDownStyle = ComboBoxStyle.DropDownList;
 			_plotColorCombo.Items.Add ("Black");
@@ -74,17 +74,17 @@ namespace Lab1Plot
 			_axesCheckbox.Parent = this;
 			_axesCheckbox.Size = new Size (50, 30);
 			_axesCheckbox.Text = "Axes";
-			_axesCheckbox.Location = new Point (borderPad, padf + 2*borderPad + offy + offx);
+			_axesCheckbox.Location = new Point (borderPad, plotSize + 2*borderPad + offy + axesOffy);
 			_axesCheckbox.Click += new EventHandler (showAxesChanged);
 			_axesCheckbox.Checked = true;
 
 			// Number of ticks.
-			int occ = 60;
+			int nticksOffx = 60;
 			Label nticksLabel = new Label ();
 			nticksLabel.Text = "Num Ticks:";
 			nticksLabel.Size = new Size (80, 30);
 			nticksLabel.Parent = this;
-			nticksLabel.Location = new Point (borderPad + occ, padf + 2*borderPad + offy + offx);
+			nticksLabel.Location = new Point (borderPad + nticksOffx, plotSize + 2*borderPad + offy + axesOffy);
 			nticksLabel.TextAlign = ContentAlignment.MiddleCenter;
 
 			_nticksTbar = new TrackBar ();
@@ -92,7 +92,7 @@ namespace Lab1Plot
 			_nticksTbar.Minimum = 3;
 			_nticksTbar.Maximum = 40;
 			_nticksTbar.Size = new Size (270, 30);
-			_nticksTbar.Location = new Point (borderPad + occ + 80, padf + 2*borderPad + offy + offx);
+			_nticksTbar.Location = new Point (borderPad + nticksOffx + 80, plotSize + 2*borderPad + offy + axesOffy);
 			_nticksTbar.Value = 20;
 			_nticksTbar.ValueChanged += new EventHandler (nticksChanged);
 
@@ -102,14 +102,14 @@ namespace Lab1Plot
 			_resetRangeButton.Parent = this;
 			_resetRangeButton.Text = "Rest Range";
 			_resetRangeButton.Click += new EventHandler (resetRangeClicked);
-			_resetRangeButton.Location = new Point (borderPad, padf + 2*borderPad + offy + offx + offy2);
+			_resetRangeButton.Location = new Point (borderPad, plotSize + 2*borderPad + offy + axesOffy + offy2);
 			
 			// Show Value Pair Checkbutton.
 			_valuePairCheckbox = new CheckBox ();
 			_valuePairCheckbox.Parent = this;
 			_valuePairCheckbox.Size = new Size (120, 30);
 			_valuePairCheckbox.Text = "Value Pair";
-			_valuePairCheckbox.Location = new Point (borderPad + 100, padf + 2*borderPad + offy + offx + offy2);
+			_valuePairCheckbox.Location = new Point (borderPad + 100, plotSize + 2*borderPad + offy + axesOffy + offy2);
 			_valuePairCheckbox.Click += new EventHandler (showValuePairChanged);
 			_valuePairCheckbox.Checked = true;
 
