@@ -166,8 +166,6 @@ namespace Lab1Plot
 		{
 			int w = Size.Width;
 			int h = Size.Height;
-			int ym = _axesCenterY;
-			int xm = _axesCenterX;
 			int tickLength = 4;
 
 			// Draw main axes.
@@ -185,7 +183,7 @@ namespace Lab1Plot
 			for (int x = -nticksx; x < nticksx; ++x) {
 				// Mapping of plot values to screen values.
 				float xt = (float)x/((float)nticksx - 1);
-				Point tickPos = new Point((int)(xt*(double)w + xm), _axesCenterY - tickLength);
+				Point tickPos = new Point((int)(xt*(double)w + _axesCenterX), _axesCenterY - tickLength);
 				g.DrawLine (_tickPen, tickPos.X, _axesCenterY - tickLength, tickPos.X, _axesCenterY + tickLength);
 				
 				if ((x%5) == 0) {
@@ -199,7 +197,7 @@ namespace Lab1Plot
 			// Draw Y axis ticks and labels.
 			for (int y = -nticksy; y < nticksy; ++y) {
 				float yt = (float)y/((float)nticksy - 1);
-				Point tickPos = new Point(_axesCenterX, (int)(yt*(double)h + ym));
+				Point tickPos = new Point(_axesCenterX, (int)(yt*(double)h + _axesCenterY));
 				g.DrawLine (_tickPen, _axesCenterX - tickLength, tickPos.Y, _axesCenterX + tickLength, tickPos.Y);
 				
 				if ((y%5) == 0) {
