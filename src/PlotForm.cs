@@ -125,8 +125,8 @@ namespace Lab1Plot
 		{
 			int w = Size.Width; 
 			int h = Size.Height; 
-			x = (float)(((double)sx/(double)w) * (xmax - xmin) + xmin);
-			y = (float)(((double)(h - sy)/(double)w) * (ymax - ymin) + ymin);
+			x = (float)(((double)sx/w) * (xmax - xmin) + xmin);
+			y = (float)(((double)(h - sy)/w) * (ymax - ymin) + ymin);
 		}
 
 		void plotToScreen (float x, float y, out float sx, out float sy)
@@ -182,7 +182,7 @@ namespace Lab1Plot
 			// Draw X axis ticks and labels.
 			for (int x = -nticksx; x < nticksx; ++x) {
 				// Mapping of plot values to screen values.
-				float xt = (float)x/((float)nticksx - 1);
+				float xt = (float)x/(nticksx - 1);
 				Point tickPos = new Point((int)(xt*(double)w + _axesCenterX), _axesCenterY - tickLength);
 				g.DrawLine (_tickPen, tickPos.X, _axesCenterY - tickLength, tickPos.X, _axesCenterY + tickLength);
 				
@@ -196,7 +196,7 @@ namespace Lab1Plot
 
 			// Draw Y axis ticks and labels.
 			for (int y = -nticksy; y < nticksy; ++y) {
-				float yt = (float)y/((float)nticksy - 1);
+				float yt = (float)y/(nticksy - 1);
 				Point tickPos = new Point(_axesCenterX, (int)(yt*(double)h + _axesCenterY));
 				g.DrawLine (_tickPen, _axesCenterX - tickLength, tickPos.Y, _axesCenterX + tickLength, tickPos.Y);
 				
